@@ -229,6 +229,7 @@ public static class Game {
 		for (int i = 0; i < 8; i++) {
 			GameObject car = Make (PersistentPricesData.GetCarNameByIndex (i), true, prefabs);
 			car.AddComponent<VehicleController> ();
+			car.AddComponent<VehicleDamage> ();
 			car.AddComponent<VehicleButtonInput> ();
 			Body (car);
 			cars[i] = car.transform;

@@ -39,6 +39,16 @@ public class VehicleButtonInput : MonoBehaviour, IEventSystemHandler {
         m_doReset = true;
     }
 
+    void PauseMessage(bool pause)
+    {
+        GetComponent<Rigidbody>().isKinematic = pause;
+    }
+
+    void RepairMessage()
+    {
+        GetComponent<VehicleDamage>().Repair();
+    }
+
     void FixedUpdate(){
         if(target == null){
             return;
