@@ -116,6 +116,9 @@ public class GameplayDirector : MonoBehaviour {
 				AnalyticsDirector.Instance.PickCar ("Tank");
 				break;
 			}
+			foreach (MeshRenderer mesh in Instance.theCar.GetComponentsInChildren<MeshRenderer> ()) {
+				GarageDirectorScript.setPaint (mesh, DontDestroySingleton.Instance.spawnCarColor);
+			}
 		}
 	}
 

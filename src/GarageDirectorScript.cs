@@ -122,7 +122,7 @@ public class GarageDirectorScript : MonoBehaviour {
 		checkIfPickedColorOpened(colorIndex, buttonColor);
 	}
 
-	public void setPaint (MeshRenderer carBodyMesh, Color paint) {
+	public static void setPaint (MeshRenderer carBodyMesh, Color paint) {
 		foreach(Material mat in carBodyMesh.materials) { 
 		   // Unity appends " (Instance)" to material names once renderer.materials copies them;
 		   // only the body-colour material is tinted.
