@@ -338,6 +338,7 @@ public class PersistentPlayerData : MonoBehaviour {
 	    PlayerPrefs.SetInt ("playerCash", playerCash);
         if (howMuchCash >= 20000)
         {
+            noAds = true;
             PlayerPrefs.SetInt("noAds", 1);
         }
 	    PlayerPrefs.Save ();
