@@ -21,6 +21,7 @@ namespace UnityEngine {
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action> ();
 		static List<Routine> routines = new List<Routine> ();
 		static HashSet<Assembly> scriptAssemblies = new HashSet<Assembly> ();
+		static List<(FieldInfo, object)> firstStatics = new List<(FieldInfo, object)> ();
 		static Dictionary<(Type, string), MethodInfo> callbacks = new Dictionary<(Type, string), MethodInfo> ();
 		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode> ();
 		internal static bool building;
@@ -68,8 +69,8 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// A new launch: every object goes, and the scripts' static fields start as the runtime first
-		/// set them, as Unity's fresh scripting domain does. Saved prefs stay.
+		/// A new launch: every object goes, and the scripts' static fields get back the values they had
+		/// before any script ran, as in Unity's fresh scripting domain. Saved prefs stay.
 		/// </summary>
 		public static void Restart () {
 			foreach (GameObject o in objects) {
@@ -79,13 +80,8 @@ namespace UnityEngine {
 			kept.Clear ();
 			routines.Clear ();
 			PlayerPrefs.values = null;
-			foreach (Type type in scriptAssemblies.SelectMany (a => a.GetTypes ())) {
-				foreach (FieldInfo field in type.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!field.IsInitOnly && !field.IsLiteral) {
-						field.SetValue (null, field.FieldType.IsValueType ? Activator.CreateInstance (field.FieldType) : null);
-					}
-				}
-				type.TypeInitializer?.Invoke (null, null);
+			foreach ((FieldInfo field, object value) in firstStatics) {
+				field.SetValue (null, value);
 			}
 		}
 
@@ -125,9 +121,18 @@ namespace UnityEngine {
 			objects.Add (o);
 		}
 
+		/// <summary>
+		/// The first component of a scripts' assembly is added before any script runs: its static
+		/// values are kept then, for Restart.
+		/// </summary>
 		internal static void Added (Component c) {
-			if (c.GetType ().Assembly != typeof (Host).Assembly) {
-				scriptAssemblies.Add (c.GetType ().Assembly);
+			Assembly scripts = c.GetType ().Assembly;
+			if (scripts != typeof (Host).Assembly && scriptAssemblies.Add (scripts)) {
+				foreach (FieldInfo field in scripts.GetTypes ().SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))) {
+					if (!field.IsInitOnly && !field.IsLiteral) {
+						firstStatics.Add ((field, field.GetValue (null)));
+					}
+				}
 			}
 			if (c is MonoBehaviour b && !building && c.gameObject.activeInHierarchy) {
 				Wake (b);
