@@ -45,11 +45,14 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Ends every object but the kept ones, builds the scene, then wakes its active objects in
-		/// creation order, once all of them hold their fields.
+		/// Ends every object but the kept ones, with OnDestroy for their woken behaviours, builds the
+		/// scene, then wakes its active objects in creation order, once all of them hold their fields.
 		/// </summary>
 		public static void LoadScene (string name) {
 			foreach (GameObject o in objects.Where (o => !kept.Contains (o.Root))) {
+				foreach (MonoBehaviour b in o.GetComponents<MonoBehaviour> ().Where (b => b.awoken)) {
+					Call (b, "OnDestroy");
+				}
 				o.destroyed = true;
 			}
 			objects.RemoveAll (o => o.destroyed);
