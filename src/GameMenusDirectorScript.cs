@@ -143,7 +143,7 @@ public class GameMenusDirectorScript : MonoBehaviour {
 
 	void Awake () {
 		Instance = this;
-		// Subscribes on every scene load, and nothing here unsubscribes.
+		// Subscribes on every scene load; OnDestroy unsubscribes.
 		IAPDirector.Rewarded += new IAPDirector.Action (Rewarded);
 		cashIndicatorText.text = PersistentPlayerData.Instance.GetPlayerCash.ToString();
 		// Stores the full bar size so each countdown can restore it before shrinking.
@@ -151,6 +151,10 @@ public class GameMenusDirectorScript : MonoBehaviour {
 		adsTimer = 60f;
 		freeRespawnsCount = freeRespawnsMax;
 		StartCoroutine ("ShowMainQuest");
+	}
+
+	void OnDestroy () {
+		IAPDirector.Rewarded -= new IAPDirector.Action (Rewarded);
 	}
 
 	public void fsdfsdf () {

@@ -274,6 +274,10 @@ public class GarageDirectorScript : MonoBehaviour {
 		loadColorLocks ();
 	}
 
+	void OnDestroy () {
+		IAPDirector.Rewarded -= new IAPDirector.Action (Rewarded);
+	}
+
 	IEnumerator DelayedAnalyticsUpdate () {
 		yield return new WaitForSeconds(1f);
 		// Pre-increment: the first garage load reports 1. This assumes DontDestroySingleton is

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -70,6 +71,8 @@ public class GameplayTests : Play {
 		Acts ("GameMenusDirectorScript.ReturnToGarage");
 		Assert.NotNull (Find<GarageDirectorScript> ());
 		Assert.Null (Find<GameplayDirector> ());
+		((StoreStandIn)IAPDirector.Instance.m_StoreController).Pays = true;
+		Assert.Single (Regex.Matches (Acts ("GarageDirectorScript.pressShopItem 0"), "Sound rewardSound"));
 	}
 
 	[Fact]
