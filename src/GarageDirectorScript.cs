@@ -108,6 +108,7 @@ public class GarageDirectorScript : MonoBehaviour {
 
 		if (!carColorPickerShow) {
 			dropToLastOpenedColor ();
+			checkIfPickedCarOpened ();
 		}
 
 	}

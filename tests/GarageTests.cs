@@ -48,6 +48,8 @@ public class GarageTests : Play {
 		Acts ("GarageDirectorScript.pressColorPickButton");
 		Assert.False (garage.carColorsPicker.activeSelf);
 		Assert.Equal (ColorsData.GetColorByIndex (0), Paint (garage.cars[0]));
+		Assert.False (garage.blockedCarContainer.activeSelf);
+		Assert.True (garage.playButton.activeSelf);
 		Acts ("GarageDirectorScript.pressColorPickButton", "GarageDirectorScript.pressColorButton 3", "GarageDirectorScript.pressRightPickArrow");
 		Assert.Equal (ColorsData.GetColorByIndex (0), Paint (garage.cars[1]));
 	}
