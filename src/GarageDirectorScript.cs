@@ -153,7 +153,9 @@ public class GarageDirectorScript : MonoBehaviour {
 				cashIndicatorText.text = PersistentPlayerData.Instance.GetPlayerCash.ToString();
 				// The colour lock icon is indexed by colour index, so colorLocks must follow
 				// ColorsData order.
-				colorLocks[currentPickedCarColor].SetActive(false);
+				if (colorLocks[currentPickedCarColor] != null) {
+					colorLocks[currentPickedCarColor].SetActive(false);
+				}
 				AudioSourceObject.instance.PlayPurchaseSound();
 			} else {
 				InAppShopShownTrigger();
