@@ -157,7 +157,7 @@ public class GameMenusDirectorScript : MonoBehaviour {
 		IAPDirector.Rewarded -= new IAPDirector.Action (Rewarded);
 	}
 
-	public void fsdfsdf () {
+	public void RewardPlayerWithUnskippableAd () {
 		PersistentPlayerData.Instance.RewardPlayerWithUnskippableAd ();
 		cashIndicatorText.text = PersistentPlayerData.Instance.GetPlayerCash.ToString();
 		AudioSourceObject.instance.PlayRewardSound();

@@ -131,7 +131,7 @@ public class GameplayTests : Play {
 	[Fact]
 	public void TheUnskippableAdRewardPaysAndShowsTheCash () {
 		Drive ();
-		Acts ("GameMenusDirectorScript.fsdfsdf");
+		Acts ("GameMenusDirectorScript.RewardPlayerWithUnskippableAd");
 		Assert.Equal (150, Cash);
 		Assert.Equal ("150", Menus.cashIndicatorText.text);
 	}
