@@ -256,8 +256,7 @@ public class GarageDirectorScript : MonoBehaviour {
 			PlayButtonIsActive = false;
 		}
 		if (blockedCarContainer.activeSelf) {
-			// Every locked colour shows 350 as its price.
-			blockedCarPriceText.text = 350.ToString();
+			blockedCarPriceText.text = PersistentPricesData.COLOR_PRICE.ToString();
 		}
 	}
 

@@ -114,15 +114,15 @@ public class IAPDirector : MonoBehaviour, IStoreListener {
     public void BuyConsumable(int iapIndex) {
         switch(iapIndex){
             case 0:
-                rewardingValue = 2000;
+                rewardingValue = PersistentPricesData.FIRST_SHOP_ITEM_CASH;
                 BuyProductID(kAndroidInapp1);
                 break;
             case 1:
-                rewardingValue = 20000;
+                rewardingValue = PersistentPricesData.SECOND_SHOP_ITEM_CASH;
                 BuyProductID(kAndroidInapp2);
                 break;
             case 2:
-                rewardingValue = 50000;
+                rewardingValue = PersistentPricesData.THIRD_SHOP_ITEM_CASH;
                 BuyProductID(kAndroidInapp3);
                 break;
         }

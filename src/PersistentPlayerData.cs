@@ -336,7 +336,7 @@ public class PersistentPlayerData : MonoBehaviour {
     {
 	    playerCash += howMuchCash;
 	    PlayerPrefs.SetInt ("playerCash", playerCash);
-        if (howMuchCash >= 20000)
+        if (howMuchCash >= PersistentPricesData.SECOND_SHOP_ITEM_CASH)
         {
             noAds = true;
             PlayerPrefs.SetInt("noAds", 1);
