@@ -70,49 +70,40 @@ public class GameplayDirector : MonoBehaviour {
 		// Without the singleton, the scene was opened directly, so it spawns the Ram and sends no
 		// car analytics.
 		if (DontDestroySingleton.Instance == null) { 
-			Transform theCarTransform = Instantiate (ramPrefab, spawnPoint.transform.position, Quaternion.identity) as Transform;
-			Instance.theCar = theCarTransform.gameObject;
+			Instance.theCar = Instantiate (ramPrefab, spawnPoint.transform.position, Quaternion.identity).gameObject;
 		} else {
 			// Indices 0 to 7 match the garage car list order; any other value spawns no car.
 			switch (DontDestroySingleton.Instance.spawnCarIndex) {
 			case 0:
-				Transform theCarTransform0 = Instantiate (ramPrefab, spawnPoint.transform.position, Quaternion.identity) as Transform;
-				Instance.theCar = theCarTransform0.gameObject;
+				Instance.theCar = Instantiate (ramPrefab, spawnPoint.transform.position, Quaternion.identity).gameObject;
 				AnalyticsDirector.Instance.PickCar ("Ram");
 				break;
 			case 1:
-				Transform theCarTransform1 = Instantiate (jeepPrefab, spawnPoint.transform.position, Quaternion.identity) as Transform;
-				Instance.theCar = theCarTransform1.gameObject;
+				Instance.theCar = Instantiate (jeepPrefab, spawnPoint.transform.position, Quaternion.identity).gameObject;
 				AnalyticsDirector.Instance.PickCar ("Jeep");
 				break;
 			case 2:
-				Transform theCarTransform2 =  Instantiate (chargerPrefab, spawnPoint.transform.position, Quaternion.identity) as Transform;
-				Instance.theCar = theCarTransform2.gameObject;
+				Instance.theCar = Instantiate (chargerPrefab, spawnPoint.transform.position, Quaternion.identity).gameObject;
 				AnalyticsDirector.Instance.PickCar ("Charger");
 				break;
 			case 3:
-				Transform theCarTransform3 = Instantiate (supraPrefab, spawnPoint.transform.position, Quaternion.identity) as Transform;
-				Instance.theCar = theCarTransform3.gameObject;
+				Instance.theCar = Instantiate (supraPrefab, spawnPoint.transform.position, Quaternion.identity).gameObject;
 				AnalyticsDirector.Instance.PickCar ("Supra");
 				break;
 			case 4:
-				Transform theCarTransform4 = Instantiate (skylinePrefab, spawnPoint.transform.position, Quaternion.identity) as Transform;
-				Instance.theCar = theCarTransform4.gameObject;
+				Instance.theCar = Instantiate (skylinePrefab, spawnPoint.transform.position, Quaternion.identity).gameObject;
 				AnalyticsDirector.Instance.PickCar ("Skyline");
 				break;
 			case 5:
-				Transform theCarTransform5 = Instantiate (nissan350zPrefab, spawnPoint.transform.position, Quaternion.identity) as Transform;
-				Instance.theCar = theCarTransform5.gameObject;
+				Instance.theCar = Instantiate (nissan350zPrefab, spawnPoint.transform.position, Quaternion.identity).gameObject;
 				AnalyticsDirector.Instance.PickCar ("Nissan350Z");
 				break;
 			case 6:
-				Transform theCarTransform6 = Instantiate (zr1Prefab, spawnPoint.transform.position, Quaternion.identity) as Transform;
-				Instance.theCar = theCarTransform6.gameObject;
+				Instance.theCar = Instantiate (zr1Prefab, spawnPoint.transform.position, Quaternion.identity).gameObject;
 				AnalyticsDirector.Instance.PickCar ("ZR1");
 				break;
 			case 7:
-				Transform theCarTransform7 = Instantiate (tankPrefab, spawnPoint.transform.position, Quaternion.identity) as Transform;
-				Instance.theCar = theCarTransform7.gameObject;
+				Instance.theCar = Instantiate (tankPrefab, spawnPoint.transform.position, Quaternion.identity).gameObject;
 				AnalyticsDirector.Instance.PickCar ("Tank");
 				break;
 			}
