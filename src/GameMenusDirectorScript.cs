@@ -144,7 +144,7 @@ public class GameMenusDirectorScript : MonoBehaviour {
 	void Awake () {
 		Instance = this;
 		// Subscribes on every scene load; OnDestroy unsubscribes.
-		IAPDirector.Rewarded += new IAPDirector.Action (Rewarded);
+		IAPDirector.Rewarded += Rewarded;
 		cashIndicatorText.text = PersistentPlayerData.Instance.GetPlayerCash.ToString();
 		// Stores the full bar size so each countdown can restore it before shrinking.
 		adNotifierIndicatorOriginalSize = new Vector2 (adNotifierIndicator.rectTransform.rect.width, adNotifierIndicator.rectTransform.rect.height);
@@ -154,7 +154,7 @@ public class GameMenusDirectorScript : MonoBehaviour {
 	}
 
 	void OnDestroy () {
-		IAPDirector.Rewarded -= new IAPDirector.Action (Rewarded);
+		IAPDirector.Rewarded -= Rewarded;
 	}
 
 	public void RewardPlayerWithUnskippableAd () {

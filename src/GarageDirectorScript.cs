@@ -270,14 +270,14 @@ public class GarageDirectorScript : MonoBehaviour {
 		// Instance is set in Start, not Awake, so other scripts' Awake cannot rely on it.
 		Instance = this;
 		StartCoroutine ("DelayedAnalyticsUpdate");
-		IAPDirector.Rewarded += new IAPDirector.Action (Rewarded);
+		IAPDirector.Rewarded += Rewarded;
 		cars [0].SetActive(true);
 		cashIndicatorText.text = PersistentPlayerData.Instance.GetPlayerCash.ToString();
 		loadColorLocks ();
 	}
 
 	void OnDestroy () {
-		IAPDirector.Rewarded -= new IAPDirector.Action (Rewarded);
+		IAPDirector.Rewarded -= Rewarded;
 	}
 
 	IEnumerator DelayedAnalyticsUpdate () {
