@@ -107,7 +107,7 @@ public class IAPDirector : MonoBehaviour, IStoreListener {
 
     private bool IsInitialized() {
         // Only say we are initialized if both the Purchasing references are set.
-        return m_StoreController != null && m_StoreController != null;
+        return m_StoreController != null && m_StoreExtensionProvider != null;
     }
 
 
